@@ -297,8 +297,8 @@ public class findngle : MonoBehaviour {
 	}
 
 	int ScanningNearPoint(){
-		// The first point within 40 degrees on both axes wins. The comparison uses raw 0..360
-		// Euler values.
+		// The first point within 40 degrees on both axes wins, by the shortest angle between the
+		// view and the point.
 		int curIndex = 0;
 		for(int i = 0; i < img[indx].Points.Length; i++){
 
@@ -306,8 +306,8 @@ public class findngle : MonoBehaviour {
 			Vector2 curAngle = new Vector2(gameObject.transform.eulerAngles.x, gameObject.transform.eulerAngles.y);
 			Rect bound = new Rect(angle.x - 5, angle.y - 5, angle.x + 5, angle.y + 5);
 
-			if(curAngle.x > angle.x - 40 && curAngle.x < angle.x + 40
-			   && curAngle.y > angle.y - 40 && curAngle.y < angle.y + 40 ){
+			if(Mathf.Abs(Mathf.DeltaAngle(curAngle.x, angle.x)) < 40
+			   && Mathf.Abs(Mathf.DeltaAngle(curAngle.y, angle.y)) < 40 ){
 
 				// Options are placed only when the view first enters some point's range. Moving
 				// straight to another point keeps the old placement and icons.
@@ -315,7 +315,7 @@ public class findngle : MonoBehaviour {
 					cross = true;
 					active = true;
 					ShowOptions(i);
-					Vector3 opPosition = Quaternion.Euler(angle.x,angle.y,0) *  (Camera.main.transform.TransformDirection(Vector3.forward) * 1);
+					Vector3 opPosition = Quaternion.Euler(angle.x,angle.y,0) * Vector3.forward;
 					Debug.Log(""+opPosition);
 					options.transform.position = opPosition;
 
