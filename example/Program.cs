@@ -74,7 +74,7 @@ void Print() {
 		Vector3 e = o.transform.localEulerAngles;
 		if (o.GetComponent<Camera>()) Console.WriteLine($"camera {o.name}: pitch {e.x:0.#} yaw {e.y:0.#}");
 		Texture tex = o.renderer ? o.renderer.material.mainTexture : null;
-		if (tex) Console.WriteLine($"{o.name} shows {tex.name ?? "a picture"} {tex.width}x{tex.height}");
+		if (tex) Console.WriteLine($"{o.name} shows {tex.name ?? "a picture"} {tex.width}x{tex.height}" + (e.y != 0 ? $" turned {e.y:0.#}" : ""));
 		if (o.audio && o.audio.isPlaying) Console.WriteLine($"{o.name} plays {o.audio.clip.name}");
 		SpriteRenderer s = o.GetComponent<SpriteRenderer>();
 		if (s || o.GetComponent<Collider>()) Console.WriteLine($"{o.name} at {o.transform.position}" + (s ? $" sprite {s.sprite?.name}" : ""));
