@@ -42,6 +42,7 @@ public class ImageControl : MonoBehaviour {
             if (transform.eulerAngles.y > 320)
             {
                 transform.eulerAngles = Vector3.zero;
+                Destroy(gameObject.renderer.material.mainTexture);
                 if (index < image_.Length - 1)
                 {
                     index ++;
@@ -73,6 +74,7 @@ public class ImageControl : MonoBehaviour {
             if (GUI.Button(new Rect(0, Sheight / 2 - 67, 126, 135), string.Empty, prev_))
             {
                 index --;
+                Destroy(gameObject.renderer.material.mainTexture);
                 Texture2D _tmpTex = new Texture2D(2, 2);
                 _tmpTex.LoadImage(image_ [index].bytes);
                 gameObject.renderer.material.mainTexture = _tmpTex;
@@ -83,6 +85,7 @@ public class ImageControl : MonoBehaviour {
             if (GUI.Button(new Rect(Swidth - 126, Sheight / 2 - 67, 126, 135), string.Empty, next_))
             {
                 index ++;
+                Destroy(gameObject.renderer.material.mainTexture);
                 Texture2D _tmpTex = new Texture2D(2, 2);
                 _tmpTex.LoadImage(image_[index].bytes);
                 gameObject.renderer.material.mainTexture = _tmpTex;

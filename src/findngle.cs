@@ -32,6 +32,7 @@ public class findngle : MonoBehaviour {
 	public GUIStyle exit_style;
 	
 	private bool active = false;
+	private Imageinfo shown;
 	
 	private bool play_bool = false; 
 	private bool pause_audio = false;
@@ -309,11 +310,13 @@ public class findngle : MonoBehaviour {
 			if(Mathf.Abs(Mathf.DeltaAngle(curAngle.x, angle.x)) < 40
 			   && Mathf.Abs(Mathf.DeltaAngle(curAngle.y, angle.y)) < 40 ){
 
-				// Options are placed only when the view first enters some point's range. Moving
-				// straight to another point keeps the old placement and icons.
-				if(active == false){
+				// Options are placed when the view enters a point's range, or moves straight on to
+				// another point, whose icons then replace the old ones.
+				if(active == false || shown != img[indx].Points[i]){
 					cross = true;
 					active = true;
+					shown = img[indx].Points[i];
+					foreach(GameObject icon in op_icons) icon.SetActive(false);
 					ShowOptions(i);
 					Vector3 opPosition = Quaternion.Euler(angle.x,angle.y,0) * Vector3.forward;
 					Debug.Log(""+opPosition);

@@ -41,11 +41,15 @@ public class ViewerTests : Frames {
 		Play();
 		Assert.Equal("1024x768", Picture());
 		Assert.Equal(0, Drawn("prev_"));
+		Texture first = Find("Picture").renderer.material.mainTexture;
 		Click(1200, 400);
+		Assert.False(first);
 		Click(1200, 400);
 		Assert.Equal("640x960", Picture());
 		Assert.Equal(0, Drawn("next_"));
+		Texture last = Find("Picture").renderer.material.mainTexture;
 		Click(60, 400);
+		Assert.False(last);
 		Assert.Equal("800x600", Picture());
 		Assert.Equal(1, Drawn("capt_2"));
 		Escape();
@@ -63,8 +67,10 @@ public class ViewerTests : Frames {
 		Play();
 		Wait(1);
 		Assert.Equal(10, Find("Picture").transform.eulerAngles.y, 0);
+		Texture first = Find("Picture").renderer.material.mainTexture;
 		Wait(32);
 		Assert.Equal("800x600", Picture());
+		Assert.False(first);
 		Wait(64);
 		Assert.Equal("1024x768", Picture());
 	}

@@ -9,7 +9,10 @@ namespace UnityEngine {
 
 public class Object {
 	public string name;
-	public static implicit operator bool(Object o) => o != null;
+	bool destroyed;
+	// As in Unity, a destroyed object tests false.
+	public static implicit operator bool(Object o) => o != null && !o.destroyed;
+	public static void Destroy(Object o) { if (o != null) o.destroyed = true; }
 }
 
 public class GameObject : Object {
