@@ -36,7 +36,7 @@ public class findngle : MonoBehaviour {
 	
 	private bool play_bool = false; 
 	private bool pause_audio = false;
-	private float comentry_timer = 0;
+	private float commentary_timer = 0;
 
 	private GameObject main;
 
@@ -77,7 +77,7 @@ public class findngle : MonoBehaviour {
 		
 		// This runs every frame in both modes, since it also shows and hides the hotspot options.
 		// It returns 0 when no point is in range.
-		int curIndexx = ScanningNearPoint();
+		int curIndex = ScanningNearPoint();
 		// Gyro 0 is gaze mode. Keeping the forward ray on an icon for over 2 seconds fires it.
 		// Because timer then restarts, staying on the icon fires it again every 2 seconds.
 		if(PlayerPrefs.GetInt("Gyro", 0) == 0){
@@ -97,10 +97,10 @@ public class findngle : MonoBehaviour {
 
 					if(timer > 2){
 						timer = 0;
-						StartCoroutine(LoadAndPlayAudio(curIndexx));
+						StartCoroutine(LoadAndPlayAudio(curIndex));
 					}else{
 						sprite.SetActive(true);
-						sprite.transform.position = new Vector3(op_icons[0].transform.position.x,op_icons[0].transform.position.y,op_icons[0].transform.position.z);
+						sprite.transform.position = op_icons[0].transform.position;
 					}
 
 				}else if(hit.collider.gameObject.name.Equals("info")){
@@ -111,10 +111,10 @@ public class findngle : MonoBehaviour {
 						// The caption lasts 3 seconds, but here that countdown only runs in frames
 						// where the ray hits nothing.
 						info_timer = 3;
-						info = img[indx].Points[curIndexx].Info;
+						info = img[indx].Points[curIndex].Info;
 					}else{
 						sprite.SetActive(true);
-						sprite.transform.position = new Vector3(op_icons[1].transform.position.x,op_icons[1].transform.position.y,op_icons[1].transform.position.z);
+						sprite.transform.position = op_icons[1].transform.position;
 					}
 				
 				}else if(hit.collider.gameObject.name.Equals("move")){
@@ -122,10 +122,10 @@ public class findngle : MonoBehaviour {
 					
 					if(timer > 2){
 						timer = 0;
-						StartCoroutine(LoadNextImage(curIndexx));
+						StartCoroutine(LoadNextImage(curIndex));
 					}else{
 						sprite.SetActive(true);
-						sprite.transform.position = new Vector3(op_icons[2].transform.position.x,op_icons[2].transform.position.y,op_icons[2].transform.position.z);
+						sprite.transform.position = op_icons[2].transform.position;
 					}
 				
 				}else{
@@ -153,7 +153,7 @@ public class findngle : MonoBehaviour {
 					
 					if(timer <= 0){
 						timer = 2;
-						StartCoroutine(LoadAndPlayAudio(curIndexx));
+						StartCoroutine(LoadAndPlayAudio(curIndex));
 						
 					}
 					
@@ -162,14 +162,14 @@ public class findngle : MonoBehaviour {
 					if(timer <= 2){
 						timer = 2;
 						info_timer = 3;
-						info = img[indx].Points[curIndexx].Info;
+						info = img[indx].Points[curIndex].Info;
 					}
 					
 				}else if(hit.collider.gameObject.name.Equals("move")){
 					
 					if(timer <= 0){
 						timer = 2;
-						StartCoroutine(LoadNextImage(curIndexx));
+						StartCoroutine(LoadNextImage(curIndex));
 					}
 					
 				}else{
@@ -197,8 +197,8 @@ public class findngle : MonoBehaviour {
 			play_bool = false;
 		}else if(!audio.isPlaying && !main.audio.isPlaying && pause_audio == true){
 
-			if(comentry_timer > 0){
-				comentry_timer -= Time.deltaTime;
+			if(commentary_timer > 0){
+				commentary_timer -= Time.deltaTime;
 			}else{
 				main.audio.Play();
 				pause_audio = false;
@@ -276,7 +276,7 @@ public class findngle : MonoBehaviour {
 		if(!audio.isPlaying){
 			if(main.audio.isPlaying){
 				main.audio.Pause();
-				comentry_timer = 2;
+				commentary_timer = 2;
 				pause_audio = true;
 			}
 
@@ -305,7 +305,6 @@ public class findngle : MonoBehaviour {
 
 			Vector2 angle = GetAngle(indx,i);
 			Vector2 curAngle = new Vector2(gameObject.transform.eulerAngles.x, gameObject.transform.eulerAngles.y);
-			Rect bound = new Rect(angle.x - 5, angle.y - 5, angle.x + 5, angle.y + 5);
 
 			if(Mathf.Abs(Mathf.DeltaAngle(curAngle.x, angle.x)) < 40
 			   && Mathf.Abs(Mathf.DeltaAngle(curAngle.y, angle.y)) < 40 ){
@@ -319,7 +318,7 @@ public class findngle : MonoBehaviour {
 					foreach(GameObject icon in op_icons) icon.SetActive(false);
 					ShowOptions(i);
 					Vector3 opPosition = Quaternion.Euler(angle.x,angle.y,0) * Vector3.forward;
-					Debug.Log(""+opPosition);
+					Debug.Log(opPosition);
 					options.transform.position = opPosition;
 
 					options.transform.eulerAngles = new Vector3(angle.x,angle.y,0);
