@@ -24,8 +24,8 @@ public class MainUI : MonoBehaviour {
  
 
 	void Start () {
-        // -1 is SleepTimeout.NeverSleep, which keeps the screen on.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen on.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // Sound 0, the default, means music plays.
         if (PlayerPrefs.GetInt("Sound", 0) == 0)

@@ -14,7 +14,7 @@ public class ViewerTests : Frames {
 	[Fact]
 	public void PlayHidesTheMenuAndBannerAndEscapeBringsThemBackThenQuits() {
 		Assert.True(Find("Menu").audio.isPlaying);
-		Assert.Equal(-1, Screen.sleepTimeout);
+		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 		Play();
 		Assert.Equal(0, Drawn("bg"));
 		Assert.False(AdsManager.SharedObject().bannerShown);

@@ -17,6 +17,10 @@ public static class Screen {
 	public static int sleepTimeout;
 }
 
+public static class SleepTimeout {
+	public const int NeverSleep = -1;
+}
+
 public static class PlayerPrefs {
 	static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 	public static int GetInt(string key, int defaultValue) => ints.TryGetValue(key, out int v) ? v : defaultValue;
